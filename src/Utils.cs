@@ -73,8 +73,9 @@ public class Utils : MonoBehaviour {
     /// </summary>
     public static Vector3 GetNavmeshPoint(Transform point)
     {
-        // Random offset within a radius of 1 in the XY plane, since the Vector2 maps to x and y.
-        Vector3 pointOnNav = (Vector3)(UnityEngine.Random.insideUnitCircle * 1f);
+        // Random offset within a radius of 1 across x and z, on the ground plane.
+        Vector2 offset = UnityEngine.Random.insideUnitCircle * 1f;
+        Vector3 pointOnNav = new Vector3(offset.x, 0, offset.y);
         pointOnNav += point.position;
         NavMeshHit hit;
         // The return value is ignored; if no point is found within 1 unit on area mask 1,

@@ -48,6 +48,7 @@ public class UtilsTests
         Transform point = At(5);
         Vector3 found = Utils.GetNavmeshPoint(point);
         Assert.Equal(0, found.y);
+        Assert.NotEqual(0, found.z);
         Assert.InRange((found - point.position).sqrMagnitude, 0, 1);
     }
 
