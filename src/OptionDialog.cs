@@ -68,9 +68,9 @@ public class OptionDialog : MonoBehaviour
         bool drawCard1 = PlayerPrefsX.GetInt("cardsToDraw", 1) == 1;
         setOneDrawCardToggle.isOn = drawCard1;
         setThreeDrawCardToggle.isOn = !drawCard1;
-        bool musiceOn = PlayerPrefsX.GetBool("musicOn", true);
-        musicOnToggle.isOn = musiceOn;
-        musicOffToggle.isOn = !musiceOn;
+        bool musicOn = PlayerPrefsX.GetBool("musicOn", true);
+        musicOnToggle.isOn = musicOn;
+        musicOffToggle.isOn = !musicOn;
     }
 
     public void Close()

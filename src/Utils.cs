@@ -84,11 +84,11 @@ public class Utils : MonoBehaviour {
         return hit.position;
     }
 
-    public static Transform GetClosestTransform(Transform currenTransform, Transform[] enemies)
+    public static Transform GetClosestTransform(Transform currentTransform, Transform[] enemies)
     {
         Transform bestTarget = null;
         float closestDistanceSqr = Mathf.Infinity;
-        var currentPosition = currenTransform.position;
+        var currentPosition = currentTransform.position;
         foreach (var potentialTarget in enemies)
         {
             var directionToTarget = potentialTarget.position - currentPosition;
@@ -106,11 +106,11 @@ public class Utils : MonoBehaviour {
     /// Despite the name this returns the furthest target; null for an empty array or when every
     /// target is at zero distance.
     /// </summary>
-    public static Transform GetNearestTransform(Transform currenTransform, Transform[] enemies)
+    public static Transform GetNearestTransform(Transform currentTransform, Transform[] enemies)
     {
         Transform bestTarget = null;
         float furthestDistanceSqr = 0;
-        var currentPosition = currenTransform.position;
+        var currentPosition = currentTransform.position;
         foreach (var potentialTarget in enemies)
         {
             var directionToTarget = potentialTarget.position - currentPosition;
@@ -191,9 +191,9 @@ public class Utils : MonoBehaviour {
         float minutes = Mathf.Floor(time / 60);
         float seconds = Mathf.Floor(time - minutes * 60);
         if (isShort) return string.Format("{0:00}:{1:00}", minutes, seconds);
-        float miliSeconds = time - Mathf.Floor(time);
-        miliSeconds = Mathf.Floor(miliSeconds * 1000);
-        return string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, miliSeconds);
+        float milliSeconds = time - Mathf.Floor(time);
+        milliSeconds = Mathf.Floor(milliSeconds * 1000);
+        return string.Format("{0:00}:{1:00}:{2:000}", minutes, seconds, milliSeconds);
     }
 
     public static string FormatMoney(float money)
